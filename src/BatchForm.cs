@@ -502,7 +502,7 @@ namespace Water_Polygon_Finder
         /// Scans from the end for the last '.' and stops at the first '\\'. The result is the bare
         /// name with no directory or extension. For example, "C:\\a\\b.pdb" gives "b". It returns
         /// null when there is neither a slash nor a dot, and a dot inside a directory name is never
-        /// used.
+        /// used. Path.DirectorySeparatorChar stops the scans here as '\\' does.
         /// </summary>
         public static string GetFileName(string filename)
         {
@@ -513,7 +513,7 @@ namespace Water_Polygon_Finder
             {
                 if (extension_point == -1 && filename[j] == '.')
                     extension_point = j;
-                if (filename[j] == '\\')
+                if (filename[j] == '\\' || filename[j] == Path.DirectorySeparatorChar)
                 {
                     slash_point = j + 1;
                     break;
@@ -546,7 +546,7 @@ namespace Water_Polygon_Finder
                     extension_point = j + 1;
                     break;
                 }
-                if (filename[j] == '\\')
+                if (filename[j] == '\\' || filename[j] == Path.DirectorySeparatorChar)
                     break;
             }
 
@@ -562,7 +562,7 @@ namespace Water_Polygon_Finder
 
             for (int j = filename.Length - 1; j >= 0; j--)
             {
-                if (filename[j] == '\\')
+                if (filename[j] == '\\' || filename[j] == Path.DirectorySeparatorChar)
                 {
                     slash_point = j+1;
                     break;
