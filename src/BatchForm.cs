@@ -58,14 +58,16 @@ namespace Water_Polygon_Finder
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // e.Result is set only when the worker runs with a sender, and then it is 1 for a
-            // finished run or 2 after a cancel request. The cast unboxes it, so a run that ended
-            // with an exception or left no result fails here.
-            int result = (int)e.Result;
+            // finished run or 2 after a cancel request. A run that ended with an exception has no
+            // result, so its message is shown instead.
+            int result = e.Error == null ? (int)e.Result : 0;
 
             if (result == 1)
                 labelProgress.Text = "Progress : Complete";
             if (result == 2)
                 labelProgress.Text = "Progress : Cancelled";
+            if (e.Error != null)
+                labelProgress.Text = "Progress : Error - " + e.Error.Message;
 
             buttonStart.Text = "Start";            
         }
@@ -103,9 +105,9 @@ namespace Water_Polygon_Finder
         }
 
         /// <summary>
-        /// Runs on the worker thread but reads the text boxes and check boxes directly. All option
-        /// values are read once at the start, so changes made in the form during a run have no
-        /// effect.
+        /// Runs on the worker thread and reads the text boxes, check boxes and file list on the UI
+        /// thread. All option values are read once at the start, so changes made in the form
+        /// during a run have no effect.
         /// </summary>
         private void backgroundWorker_RunJob(Object sender, DoWorkEventArgs e)
         {
@@ -117,11 +119,21 @@ namespace Water_Polygon_Finder
             string name = GetFileName(OutputFileName);
             string OutputDir = GetPathInformation(OutputFileName);
 
-            double distance = PDBParser.TextToNumber(textBoxDistance.Text);
-            double dimmen_x_min = PDBParser.TextToNumber(textBoxCellMin.Text);
-            double dimmen_x_max = PDBParser.TextToNumber(textBoxCellMax.Text);
-            bool[] options = GetOptions();
-            string[] Files = GetFileList();
+            double distance = 0, dimmen_x_min = 0, dimmen_x_max = 0;
+            bool[] options = null;
+            string[] Files = null;
+            MethodInvoker readForm = delegate
+            {
+                distance = PDBParser.TextToNumber(textBoxDistance.Text);
+                dimmen_x_min = PDBParser.TextToNumber(textBoxCellMin.Text);
+                dimmen_x_max = PDBParser.TextToNumber(textBoxCellMax.Text);
+                options = GetOptions();
+                Files = GetFileList();
+            };
+            if (InvokeRequired)
+                Invoke(readForm);
+            else
+                readForm();
             string[] state = new string[3];
             state[1] = Files.Length.ToString();
 
@@ -201,7 +213,7 @@ namespace Water_Polygon_Finder
                     // advances. Files skipped after an error are still counted.
                     state[0] = (r++).ToString();
                     state[2] = targetName + '.' + GetFileExtension(file);
-                    bwa.ReportProgress(progress, state);
+                    bwa.ReportProgress(progress, state.Clone());
 
                     // Cancellation is checked only between files. The file being processed always
                     // finishes before the loop stops.
@@ -753,7 +765,7 @@ namespace Water_Polygon_Finder
 
         private void button2_Click(object sender, EventArgs e)
         {
-            this.Dispose();
+            this.Close();
         }
 
         private void buttonStart_Click(object sender, EventArgs e)
@@ -775,7 +787,12 @@ namespace Water_Polygon_Finder
         private void BatchForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (bw != null)
+            {
+                bw.CancelAsync();
+                bw.ProgressChanged -= backgroundWorker_ProgressChanged;
+                bw.RunWorkerCompleted -= bw_RunWorkerCompleted;
                 bw.Dispose();
+            }
         }
 
         private void progressBar2_Click(object sender, EventArgs e)

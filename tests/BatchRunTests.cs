@@ -96,6 +96,27 @@ namespace Tests
         }
 
         [Fact]
+        public void RunThatFailsShowsItsErrorAndGivesBackStart()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            BatchForm form = new BatchForm(MainDir, "3.5", "0", "1", 3.5, 8, false);
+            Get<ListBox>(form, "listBoxFiles").Items.Add(Pdb.Write(dir, "good.pdb", Crystal));
+            Get<CheckBox>(form, "checkBoxDPJumps").Checked = true;
+
+            // The jump histograms go beside an output file whose folder is gone.
+            typeof(BatchForm).GetMethod("StartRun", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { Path.Combine(dir, "gone", "run.txt") });
+            for (int wait = 0; wait < 100 && Get<Button>(form, "buttonStart").Text != "Start"; wait++)
+            {
+                System.Threading.Thread.Sleep(100);
+                Application.DoEvents();
+            }
+            Assert.Equal("Start", Get<Button>(form, "buttonStart").Text);
+            Assert.StartsWith("Progress : Error - ", Get<Label>(form, "labelProgress").Text);
+        }
+
+        [Fact]
         public void RemoveAndClearEditTheFileList()
         {
             BatchForm form = new BatchForm(MainDir, "3.5", "0", "1", 3.5, 8, false);
