@@ -208,7 +208,7 @@ namespace Water_Polygon_Finder
                 {
                     // Percent of files finished, truncated. For example, 2 of 3 files gives
                     // (int)66.67 = 66, and the last file always gives 100.
-                    int progress = (int)((double)r / (double)Files.Length * 100.0);
+                    int progress = (int)((double)r / Files.Length * 100.0);
                     // r is incremented only here, so when there is no sender the counter never
                     // advances. Files skipped after an error are still counted.
                     state[0] = (r++).ToString();
